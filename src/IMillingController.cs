@@ -1,0 +1,18 @@
+using ObnoZo.StateMachine;
+using ObnoZo.Time;
+using Fensalix.Coffee.Model;
+using Fensalix.Talk.Controller;
+
+namespace Fensalix.Coffee.Controller
+{
+    /// <summary>
+    /// ミルの処理を管理するコントローラのインターフェイス
+    /// </summary>
+    public interface IMillingController : ITalkableState
+    {
+        /// <summary>
+        /// 挽き完了の味
+        /// </summary>
+        ICoffeeTaste CoffeeTaste { get; }
+    }
+}

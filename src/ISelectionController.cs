@@ -1,0 +1,19 @@
+using UnityEngine;
+using ObnoZo.Time;
+using ObnoZo.StateMachine;
+using Fensalix.Coffee.Model;
+using Fensalix.Talk.Controller;
+
+namespace Fensalix.Coffee.Controller
+{
+    /// <summary>
+    /// 豆選択処理を管理するコントローラのインターフェイス
+    /// </summary>
+    public interface ISelectionController : ITalkableState
+    {
+        /// <summary>
+        /// 選択した豆
+        /// </summary>
+        ICoffeeBeanMaster SelectedBean { get; }
+    }
+}

@@ -1,0 +1,26 @@
+using UniRx;
+using ObnoZo.Sts;
+using ObnoZo.UI.Menu;
+using Fensalix.Coffee.Model.Skill;
+using UnityEngine;
+using Fensalix;
+using Fensalix.UI.Pagination;
+using Fensalix.UI.SimpleInjector;
+
+namespace Fensalix.Coffee.Controller
+{
+    /// <summary>
+    /// ミニゲームで使用するスキル表示UIを実現するインターフェース。
+    /// </summary>
+    public interface ISkillListMenuView : IMenuView,
+                                                ISink
+    {
+
+        /// <summary>
+        /// 現在カーソル位置にあるスキルに選択しているスキルを設定する。
+        /// </summary>
+        void SetSelectingSkill(IViewModel viewModel);
+
+
+    }
+}
