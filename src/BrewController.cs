@@ -9,14 +9,10 @@ using HeavisideCreations.Time;
 using Fensalix.Coffee.Model;
 using Fensalix.Coffee.Model.Skill;
 using Fensalix.Coffee.View;
-using Fensalix.Sequence.Controller;
-using Fensalix.Sequence.View;
 using Fensalix.Talk.Controller;
 using Fensalix.UI.Instruction;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UniRx;
-using UniRx.Diagnostics;
 
 namespace Fensalix.Coffee.Controller
 {

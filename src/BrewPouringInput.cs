@@ -7,9 +7,7 @@ using Fensalix.Coffee.View;
 using HeavisideCreations.Sound;
 using HeavisideCreations.UI.KeyHelp;
 using UnityEngine;
-using UnityEngine.Assertions;
 using UniRx;
-using UnityEngine.Assertions.Must;
 
 namespace Fensalix.Coffee.Controller
 {

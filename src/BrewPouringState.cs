@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Assertions;
 using HeavisideCreations;
 using HeavisideCreations.Input;
 using HeavisideCreations.Message;

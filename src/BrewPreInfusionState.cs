@@ -7,8 +7,10 @@ namespace Fensalix.Coffee.Controller
     using HeavisideCreations.Input;
     using HeavisideCreations.Message;
     using HeavisideCreations.Sound;
+    using HeavisideCreations.Time;
     using HeavisideCreations.UI.KeyHelp;
     using UniRx;
+    using UnityEngine;
 
     /// <summary>
     /// ブリュー攻略のプレインフュージョン処理を実装したクラスです。
@@ -96,6 +98,8 @@ namespace Fensalix.Coffee.Controller
             // Shows the key help while input is enabled and hides it once Space starts pouring.
             // The subscription ends with Disposables.
             result.IsInputEnabled.Subscribe(ShowInstruction).AddTo(Disposables);
+            // The input's 3 s pour counts only unpaused time, so this state's pause reaches it.
+            this.Subscribe(result).AddTo(Disposables);
 
             // ブリュー入力を作成して返す
             return result;

@@ -3,7 +3,6 @@ using Fensalix.Coffee.Model;
 using Fensalix.Coffee.View;
 using Fensalix.UI.Instruction;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 namespace Fensalix.Coffee.Controller
 {

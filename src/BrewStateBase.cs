@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Assertions;
 using HeavisideCreations;
 using HeavisideCreations.Message;
 using HeavisideCreations.StateMachine;

@@ -4,9 +4,9 @@ using System.Collections.Generic;
 using Fensalix.Coffee.Model;
 using Fensalix.Coffee.View;
 
-using ObnoZo;
-using ObnoZo.Message;
-using ObnoZo.Sts;
+using HeavisideCreations;
+using HeavisideCreations.Message;
+using HeavisideCreations.Sts;
 
 using UniRx;
 

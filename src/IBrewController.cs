@@ -1,6 +1,6 @@
 using System;
-using ObnoZo.StateMachine;
-using ObnoZo.Time;
+using HeavisideCreations.StateMachine;
+using HeavisideCreations.Time;
 using Fensalix.Coffee.Model;
 using Fensalix.Talk.Controller;
 

@@ -1,5 +1,5 @@
-using ObnoZo.StateMachine;
-using ObnoZo.Time;
+using HeavisideCreations.StateMachine;
+using HeavisideCreations.Time;
 using Fensalix.Coffee.Model;
 using Fensalix.Talk.Controller;
 

@@ -1,6 +1,6 @@
 using UnityEngine;
-using ObnoZo.Time;
-using ObnoZo.StateMachine;
+using HeavisideCreations.Time;
+using HeavisideCreations.StateMachine;
 using Fensalix.Coffee.Model;
 using Fensalix.Talk.Controller;
 

@@ -1,11 +1,9 @@
 using UniRx;
-using ObnoZo.Sts;
-using ObnoZo.UI.Menu;
+using HeavisideCreations.Sts;
+using HeavisideCreations.UI.Menu;
 using Fensalix.Coffee.Model.Skill;
 using UnityEngine;
 using Fensalix;
-using Fensalix.UI.Pagination;
-using Fensalix.UI.SimpleInjector;
 
 namespace Fensalix.Coffee.Controller
 {

@@ -1,11 +1,9 @@
 using System;
 using Fensalix.Talk.Controller;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using HeavisideCreations;
 using HeavisideCreations.StateMachine;
 using UniRx;
-using UniRx.Triggers;
 using UnityEngine;
 
 namespace Fensalix.Coffee.Controller

@@ -9,7 +9,7 @@ namespace Fensalix.Coffee.Controller
     /// 進行状況ビューモデルクラスです。
     /// </summary>
     [System.Serializable]
-    internal sealed class ProgressViewModel : IViewModel
+    internal sealed class ProgressViewModel : IViewModel, IDisposable
     {
         #region フィールド＆プロパティ
 

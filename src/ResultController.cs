@@ -5,13 +5,11 @@ using Fensalix.Talk.Controller;
 using Fensalix.UI.Instruction;
 using Fensalix.Coffee.View;
 using Cysharp.Threading.Tasks;
-using Cysharp.Threading.Tasks.Triggers;
 using HeavisideCreations;
 using HeavisideCreations.Input;
 using HeavisideCreations.StateMachine;
 using HeavisideCreations.UI.KeyHelp;
 using UniRx;
-using UniRx.Triggers;
 using UnityEngine;
 
 namespace Fensalix.Coffee.Controller

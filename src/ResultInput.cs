@@ -4,7 +4,6 @@ using HeavisideCreations.Input;
 using HeavisideCreations.Sound;
 using UniRx;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Fensalix.Coffee.Controller
 {

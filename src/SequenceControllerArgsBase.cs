@@ -6,7 +6,7 @@ namespace Fensalix.Coffee.Controller
         public UnityEngine.GameObject SmartPhoneKeyHelpView { get; set; }
 
         public System.Action OpenSmartPhoneCallback { get; }
-        public ObnoZo.UI.IEnablable FastForwardEnablable { get; }
+        public HeavisideCreations.UI.IEnablable FastForwardEnablable { get; }
         public int RecollectionId { get; set; }
         public int TalkSituationIndex { get; set; }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Fensalix.Coffee.Model.Skill;
 
-using ObnoZo.Sts;
+using HeavisideCreations.Sts;
 
 namespace Fensalix.Coffee.Controller
 {

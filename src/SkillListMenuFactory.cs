@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Fensalix.Coffee.Model.Skill;
-using ObnoZo.UI.KeyHelp;
-using ObnoZo.UI.Menu;
+using HeavisideCreations.UI.KeyHelp;
+using HeavisideCreations.UI.Menu;
 using UnityEngine;
 
 namespace Fensalix.Coffee.Controller
@@ -12,7 +12,7 @@ namespace Fensalix.Coffee.Controller
     /// </summary>
     public static class SkillListMenuFactory
     {
-        public static IMenuPresenter CreateSkillListMenuPresenter(IReadOnlyList<ObnoZo.Sts.IViewModel> viewModels, GameObject viewObject, IKeyHelpListView keyHelpListView)
+        public static IMenuPresenter CreateSkillListMenuPresenter(IReadOnlyList<HeavisideCreations.Sts.IViewModel> viewModels, GameObject viewObject, IKeyHelpListView keyHelpListView)
         {
             var view = viewObject.GetComponent<ISkillListMenuView>();
             return new SkillListMenuPresenter(viewModels, view, keyHelpListView);

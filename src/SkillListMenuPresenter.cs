@@ -4,10 +4,10 @@ using System.Threading;
 
 using Cysharp.Threading.Tasks;
 
-using ObnoZo.Sts;
-using ObnoZo.UI;
-using ObnoZo.UI.KeyHelp;
-using ObnoZo.UI.Menu;
+using HeavisideCreations.Sts;
+using HeavisideCreations.UI;
+using HeavisideCreations.UI.KeyHelp;
+using HeavisideCreations.UI.Menu;
 
 using UniRx;
 

@@ -3,10 +3,10 @@ using System.Threading;
 
 using Cysharp.Threading.Tasks;
 
-using ObnoZo;
-using ObnoZo.Sts;
-using ObnoZo.UI;
-using ObnoZo.UI.Menu;
+using HeavisideCreations;
+using HeavisideCreations.Sts;
+using HeavisideCreations.UI;
+using HeavisideCreations.UI.Menu;
 
 using UnityEngine;
 

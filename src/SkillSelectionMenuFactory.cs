@@ -1,4 +1,4 @@
-using ObnoZo.UI.Menu;
+using HeavisideCreations.UI.Menu;
 
 namespace Fensalix.Coffee.Controller
 {
