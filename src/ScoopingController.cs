@@ -53,7 +53,7 @@ namespace Fensalix.Coffee.Controller
         int ITalkableState.SituationIndex { get => m_TalkSituationIndex; }
         public IControllableTopicConditionContext TopicConditionContext { get => m_TopicContext; }
 
-        private ScoopingInput m_Input;
+        private StepInput m_Input;
 
         #endregion
 
@@ -70,11 +70,11 @@ namespace Fensalix.Coffee.Controller
             View = ServiceLocator.Resolve<IScoopingView>();
             View.InitializeView(Args.InstructionView.LocatorBinder, Args.SelectedPosition);
 
-            m_Input = ServiceLocator.Resolve<IAssetCache>().Instantiate<ScoopingInput>("Input/Coffee/CoffeeScoopingInput", SituationView.MenuParent);
+            m_Input = ServiceLocator.Resolve<IAssetCache>().Instantiate<StepInput>("Input/Coffee/CoffeeScoopingInput", SituationView.MenuParent);
             m_Input.SmartPhoneOpenTriggered
                 .Subscribe(_ => Args.OpenSmartPhoneCallback())
                 .AddTo(Disposables);
-            m_Input.Scooped.Subscribe(_ => Scoop()).AddTo(Disposables);
+            m_Input.Triggered.Subscribe(_ => Scoop()).AddTo(Disposables);
             m_Input.Decided.Subscribe(_ => Finish()).AddTo(Disposables);
 
             // Starts empty: ending now leaves ScoopedAmount 0, which sends the cup back to

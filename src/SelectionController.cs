@@ -31,7 +31,7 @@ namespace Fensalix.Coffee.Controller
         int ITalkableState.SituationIndex { get => m_TalkSituationIndex; }
         public IControllableTopicConditionContext TopicConditionContext { get => m_TopicContext; }
 
-        private SelectionInput m_Input;
+        private StepInput m_Input;
 
         /// <summary>
         /// Position in SelectableBeans of the bean on show; the first bean is shown at the start.
@@ -55,7 +55,7 @@ namespace Fensalix.Coffee.Controller
             ShowBean();
 
             // Input is created immediately, so the choice is accepted from the first frame.
-            m_Input = ServiceLocator.Resolve<IAssetCache>().Instantiate<SelectionInput>("Input/Coffee/CoffeeSelectionInput", SituationView.MenuParent);
+            m_Input = ServiceLocator.Resolve<IAssetCache>().Instantiate<StepInput>("Input/Coffee/CoffeeSelectionInput", SituationView.MenuParent);
             m_Input.SmartPhoneOpenTriggered
                 .Subscribe(_ => Args.OpenSmartPhoneCallback())
                 .AddTo(Disposables);

@@ -26,13 +26,13 @@ namespace Fensalix.Coffee.Scene
             m_Scene.Print("milling gauge shown");
         }
 
-        public void ShowEfficiency(float efficiency)
+        public void ShowEfficiency(float efficiency, float speed)
         {
             var shown = MathF.Round(efficiency * c_StepsShown) / c_StepsShown;
             if (shown != m_Shown)
             {
                 m_Shown = shown;
-                m_Scene.Print($"milling gauge: efficiency {shown:0%}");
+                m_Scene.Print($"milling gauge: efficiency {shown:0%} at {speed:0} degrees/s");
             }
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for the scene's mill, which can't be had here: prints its animations, its progress, and
-// the handle's speed, and the efficiency of that speed.
+// Stand-in for the scene's mill, which can't be had here: prints its animations, its progress and
+// its speed gauge.
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using Fensalix.Coffee.View;
@@ -10,11 +10,9 @@ namespace Fensalix.Coffee.Scene
 {
     internal sealed class MillingView : PausableView, IMillingView
     {
-        private const int c_SpeedStepShown = 180;
-
         private readonly MillingEfficiencyView m_EfficiencyView;
 
-        private int m_ShownSpeed = -1;
+        private float m_Efficiency;
 
         public MillingView(CoffeeScene scene)
             : base(scene, "milling")
@@ -43,22 +41,17 @@ namespace Fensalix.Coffee.Scene
             Scene.Print("milling: started");
         }
 
+        /// <summary>
+        /// The gauge shows the efficiency with the speed that comes next.
+        /// </summary>
         public void SetHandleAngle(float angleDegrees, float efficiency)
         {
-            m_EfficiencyView.ShowEfficiency(efficiency);
+            m_Efficiency = efficiency;
         }
 
-        /// <summary>
-        /// Prints the speed in steps of <see cref="c_SpeedStepShown"/> degrees a second.
-        /// </summary>
         public void SetMillingSpeed(float speed)
         {
-            var shown = (int)(speed / c_SpeedStepShown) * c_SpeedStepShown;
-            if (shown != m_ShownSpeed)
-            {
-                m_ShownSpeed = shown;
-                Scene.Print($"milling: handle at {shown} degrees/s");
-            }
+            m_EfficiencyView.ShowEfficiency(m_Efficiency, speed);
         }
 
         public UniTask PlayFinishAnimation(CancellationToken cancellationToken)

@@ -22,7 +22,7 @@ namespace Fensalix.Coffee.Scene
         public void ShowScoopingResult(IViewModel scoopingResultViewModel)
         {
             var args = scoopingResultViewModel.ExposeArgs();
-            m_Scene.Print($"scooping: {args["Amount"]} spoons ({args["Grams"]} g)");
+            m_Scene.Print($"scooping: {args["Amount"]} scooped ({args["Grams"]} g)");
         }
 
         public void FinalizeView()

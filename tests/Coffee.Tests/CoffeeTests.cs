@@ -79,7 +79,7 @@ namespace Fensalix.Coffee.Tests
             Assert.NotNull(c.CoffeeTaste);
             Assert.Contains("selection: bean 2/3", t.Output);
             Assert.Contains("scooping: canister 2 opened", t.Output);
-            Assert.Contains("scooping: 3 spoons (30 g)", t.Output);
+            Assert.Contains("scooping: 3 scooped (30 g)", t.Output);
         }
 
         [Fact]

@@ -7,19 +7,21 @@ using UniRx;
 namespace Fensalix.Coffee.Controller
 {
     /// <summary>
-    /// Turns the trigger key into one more spoon, OK into the end of scooping, and the key-help
-    /// key into a phone request.
+    /// Input of the selection and scooping steps: the trigger key, OK, a move of -1 or +1 on Left
+    /// and Right, and the key-help key as a phone request. Each step listens to the keys it uses.
     /// </summary>
-    internal class ScoopingInput : MonoBehaviourEx
+    internal class StepInput : MonoBehaviourEx
     {
         private IInputtableComponent m_InputtableComponent;
         private Subject<Unit> m_SmartPhoneOpenTriggered = new Subject<Unit>();
-        private Subject<Unit> m_Scooped = new Subject<Unit>();
+        private Subject<Unit> m_Triggered = new Subject<Unit>();
         private Subject<Unit> m_Decided = new Subject<Unit>();
+        private Subject<int> m_Moved = new Subject<int>();
 
         public IObservable<Unit> SmartPhoneOpenTriggered => m_SmartPhoneOpenTriggered;
-        public IObservable<Unit> Scooped => m_Scooped;
+        public IObservable<Unit> Triggered => m_Triggered;
         public IObservable<Unit> Decided => m_Decided;
+        public IObservable<int> Moved => m_Moved;
 
         private void Awake()
         {
@@ -31,20 +33,26 @@ namespace Fensalix.Coffee.Controller
         }
 
         /// <summary>
-        /// One key a frame: with the trigger and OK in the same frame the spoon is taken and OK is
-        /// dropped, so the step never ends on a spoon the player did not see.
+        /// One key a frame, the trigger first and then OK: a spoon taken with OK in the same frame
+        /// is seen before scooping ends, and OK with an arrow decides on the bean already shown.
         /// </summary>
         private bool ProcessInput(IDeviceInput input, double deltaSeconds, double mouseDeltaSeconds)
         {
             if (input.IsKeyTriggered((int)Key.TriggerInput))
             {
-                m_Scooped.OnNext(Unit.Default);
+                m_Triggered.OnNext(Unit.Default);
                 return true;
             }
 
             if (input.IsKeyTriggered((int)Key.OK))
             {
                 m_Decided.OnNext(Unit.Default);
+                return true;
+            }
+
+            if (input.IsKeyTriggered((int)Key.Left) || input.IsKeyTriggered((int)Key.Right))
+            {
+                m_Moved.OnNext(input.IsKeyTriggered((int)Key.Left) ? -1 : 1);
                 return true;
             }
 
