@@ -1,5 +1,6 @@
-// Stand-in for the scene's kettle and dripper, which can't be had here: prints the animations, when
-// the pour starts and stops, the convection, and the dripper's water in quarters.
+// Stand-in for the scene's kettle and dripper, which can't be had here: prints the animations, the
+// kettle's tilt, when water starts and stops flowing in, the convection, and the dripper's water and
+// the settling of the grounds in quarters.
 using System.Threading;
 using Cysharp.Threading.Tasks;
 using Fensalix.Coffee.View;
@@ -12,11 +13,15 @@ namespace Fensalix.Coffee.Scene
     {
         private const float c_StepsShown = 4f;
 
+        private bool m_isPouringInput;
+
         private bool m_isPouring;
 
         private bool m_isConvecting;
 
         private float m_ShownWaterRate = -1f;
+
+        private float m_ShownDeflationRate;
 
         public BrewView(CoffeeScene scene)
             : base(scene, "brew")
@@ -42,11 +47,13 @@ namespace Fensalix.Coffee.Scene
             Scene.Print("brew: started");
         }
 
-        /// <summary>
-        /// The kettle tilts with the input; the stream is shown by <see cref="SetIsPouring"/>.
-        /// </summary>
         public void SetIsPouringInput(bool isPouringInput)
         {
+            if (isPouringInput != m_isPouringInput)
+            {
+                m_isPouringInput = isPouringInput;
+                Scene.Print(isPouringInput ? "brew: kettle tilted" : "brew: kettle upright");
+            }
         }
 
         public void SetIsPouring(bool isPouring)
@@ -84,6 +91,12 @@ namespace Fensalix.Coffee.Scene
 
         public void SetDripperDeflationRate(float rate)
         {
+            var shown = (int)(rate * c_StepsShown) / c_StepsShown;
+            if (shown != m_ShownDeflationRate)
+            {
+                m_ShownDeflationRate = shown;
+                Scene.Print($"brew: grounds {shown:0%} settled");
+            }
         }
 
         public UniTask PlayFinishAnimation(CancellationToken cancellationToken)

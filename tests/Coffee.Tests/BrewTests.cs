@@ -187,7 +187,7 @@ namespace Fensalix.Coffee.Tests
         private static (IBrewController, object[]) StartBrew(TestScene t, ICoffeeBeanMaster bean)
         {
             var results = new object[2];
-            var brew = SequenceControllerFactory.CreateBrewController(new BrewControllerArgs(t.Args) { CoffeeTaste = bean, BeanMaster = bean }, t.Args.ClearConditionViewModel, new[] { new Skill() });
+            var brew = SequenceControllerFactory.CreateBrewController(new BrewControllerArgs(t.Args) { CoffeeTaste = bean, BeanMaster = bean }, t.Args.ClearConditionViewModel, new[] { new TestScene.Skill() });
             brew.PreInfusionStarted.Subscribe(result => results[0] = result);
             brew.PouringStarted.Subscribe(result => results[1] = result);
             t.Frames(brew, 0.1f);
@@ -196,7 +196,7 @@ namespace Fensalix.Coffee.Tests
 
         private static bool Is(IControllableTopicConditionContext topic, ConditionType type)
         {
-            return topic.IsAccepted(new Condition { Type = type });
+            return topic.IsAccepted(new TestScene.Condition(type, 25));
         }
 
         /// <summary>
@@ -207,40 +207,6 @@ namespace Fensalix.Coffee.Tests
             return string.Join(" ", Enum.GetValues<ConditionType>().Where(type => type.ToString().StartsWith("BrewState_") && Is(topic, type)).Select(type => type.ToString().Substring(10)));
         }
 
-        private sealed class Condition : ITopicConditionElement
-        {
-            public ConditionType Type { get; set; }
-
-            public System.Collections.Generic.IReadOnlyList<int> ArgList { get; } = new[] { 25 };
-        }
-
-        /// <summary>
-        /// Range bonus 2, fruitiness bonus 1, and quality 1 once 10% is poured in range.
-        /// </summary>
-        private sealed class Skill : ICoffeeSkillMaster
-        {
-            public IDisposable CreateMillingSequenceInstance(IMillingNotifierForSkillModification notifier)
-            {
-                return new CompositeDisposable();
-            }
-
-            public IDisposable CreateBrewSequenceInstance(IBrewNotifierForSkillModification notifier)
-            {
-                var instance = new CompositeDisposable();
-                var isApplied = false;
-                notifier.OnWaterRangeBonusCalculating.Subscribe(range => range.Value += 2).AddTo(instance);
-                notifier.OnTasteBonusCalculating.Subscribe(bonus => bonus.FruitinessBonus = 1).AddTo(instance);
-                notifier.OnOptimalProgressChanged.Subscribe(modifier =>
-                {
-                    if (!isApplied && modifier.Value >= 10f)
-                    {
-                        isApplied = true;
-                        modifier.Modify(new CoffeeTaste { Quality = 1f });
-                    }
-                }).AddTo(instance);
-                return instance;
-            }
-        }
 
         /// <summary>
         /// A pouring brew state driven by hand: its own model, whose dripper moves by Step a

@@ -11,18 +11,6 @@ namespace Fensalix.Coffee.Tests
 {
     public sealed class CoffeeTests
     {
-        private sealed class Condition : ITopicConditionElement
-        {
-            public Condition(ConditionType type, params int[] args)
-            {
-                Type = type;
-                ArgList = args;
-            }
-
-            public ConditionType Type { get; }
-
-            public IReadOnlyList<int> ArgList { get; }
-        }
 
         private static ICoffeeController CreateCoffee(TestScene t)
         {
@@ -31,7 +19,7 @@ namespace Fensalix.Coffee.Tests
 
         private static bool Accepts(ICoffeeController c, ConditionType type, params int[] args)
         {
-            return c.TopicConditionContext.IsAccepted(new Condition(type, args));
+            return c.TopicConditionContext.IsAccepted(new TestScene.Condition(type, args));
         }
 
         [Fact]
@@ -196,7 +184,7 @@ namespace Fensalix.Coffee.Tests
 
             Assert.True(result.IsServed);
             Assert.True(result.IsFinished);
-            Assert.True(result.TopicConditionContext.IsAccepted(new Condition(ConditionType.RESULT_IS_SERVED)));
+            Assert.True(result.TopicConditionContext.IsAccepted(new TestScene.Condition(ConditionType.RESULT_IS_SERVED)));
         }
     }
 }

@@ -19,37 +19,7 @@ namespace Fensalix.Coffee.Tests
         /// Widens the speed range by 2, adds 3 to fruitiness, and adds 1 quality once a quarter is
         /// milled in the range.
         /// </summary>
-        private sealed class Skill : ICoffeeSkillMaster
-        {
-            public IDisposable CreateMillingSequenceInstance(IMillingNotifierForSkillModification notifier)
-            {
-                var done = false;
-                var instance = new CompositeDisposable();
-                notifier.OnSpeedRangeBonusCalculating.Subscribe(m => m.Value += 2).AddTo(instance);
-                notifier.OnTasteBonusCalculating.Subscribe(b => b.FruitinessBonus += 3).AddTo(instance);
-                notifier.OnOptimalProgressChanged.Subscribe(m =>
-                {
-                    if (!done && m.Value >= 25f)
-                    {
-                        done = true;
-                        m.Modify(new CoffeeTaste { Quality = 1f });
-                    }
-                }).AddTo(instance);
-                return instance;
-            }
 
-            public IDisposable CreateBrewSequenceInstance(IBrewNotifierForSkillModification notifier)
-            {
-                return new CompositeDisposable();
-            }
-        }
-
-        private sealed class Condition : ITopicConditionElement
-        {
-            public ConditionType Type { get; set; }
-
-            public IReadOnlyList<int> ArgList { get; set; }
-        }
 
         [Theory]
         [InlineData(false, "Tap to turn the handle")]
@@ -61,7 +31,7 @@ namespace Fensalix.Coffee.Tests
             var controller = SequenceControllerFactory.CreateMillingController(
                 new MillingControllerArgs(t.Args) { CoffeeTaste = bean.ToTaste(), BeanMaster = bean, Amount = 2 },
                 t.Args.ClearConditionViewModel,
-                new[] { new Skill() });
+                new[] { new TestScene.Skill() });
 
             if (isGamepad)
             {
@@ -118,8 +88,8 @@ namespace Fensalix.Coffee.Tests
         public void TopicContextAnswersProgressAndFinish()
         {
             var context = new MillingTopicConditionContext(7);
-            var progress = new Condition { Type = ConditionType.MILL_PROGRESS, ArgList = new[] { 60 } };
-            var finished = new Condition { Type = ConditionType.MILL_IS_FINISHED };
+            var progress = new TestScene.Condition(ConditionType.MILL_PROGRESS, 60);
+            var finished = new TestScene.Condition(ConditionType.MILL_IS_FINISHED);
 
             context.SetProgress(59);
             Assert.False(context.IsAccepted(progress));

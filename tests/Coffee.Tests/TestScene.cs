@@ -1,12 +1,16 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Fensalix.Coffee.Controller;
 using Fensalix.Coffee.Model;
+using Fensalix.Coffee.Model.Skill;
 using Fensalix.Coffee.Scene;
+using Fensalix.Talk.Controller;
 using HeavisideCreations.Input;
 using HeavisideCreations.StateMachine;
 using HeavisideCreations.Sts;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -130,6 +134,64 @@ namespace Fensalix.Coffee.Tests
             public IReadOnlyDictionary<string, object> ExposeArgs()
             {
                 return new Dictionary<string, object> { { "Condition", "Quality 5" } };
+            }
+        }
+
+        /// <summary>
+        /// A talk topic condition.
+        /// </summary>
+        public sealed class Condition : ITopicConditionElement
+        {
+            public Condition(ConditionType type, params int[] args)
+            {
+                Type = type;
+                ArgList = args;
+            }
+
+            public ConditionType Type { get; }
+
+            public IReadOnlyList<int> ArgList { get; }
+        }
+
+        /// <summary>
+        /// A skill. Milling: range bonus 2, fruitiness bonus 3, and quality 1 once 25% is milled
+        /// in range. Pouring: range bonus 2, fruitiness bonus 1, and quality 1 once 10% is poured
+        /// in range.
+        /// </summary>
+        public sealed class Skill : ICoffeeSkillMaster
+        {
+            public IDisposable CreateMillingSequenceInstance(IMillingNotifierForSkillModification notifier)
+            {
+                var done = false;
+                var instance = new CompositeDisposable();
+                notifier.OnSpeedRangeBonusCalculating.Subscribe(m => m.Value += 2).AddTo(instance);
+                notifier.OnTasteBonusCalculating.Subscribe(b => b.FruitinessBonus += 3).AddTo(instance);
+                notifier.OnOptimalProgressChanged.Subscribe(m =>
+                {
+                    if (!done && m.Value >= 25f)
+                    {
+                        done = true;
+                        m.Modify(new CoffeeTaste { Quality = 1f });
+                    }
+                }).AddTo(instance);
+                return instance;
+            }
+
+            public IDisposable CreateBrewSequenceInstance(IBrewNotifierForSkillModification notifier)
+            {
+                var instance = new CompositeDisposable();
+                var isApplied = false;
+                notifier.OnWaterRangeBonusCalculating.Subscribe(range => range.Value += 2).AddTo(instance);
+                notifier.OnTasteBonusCalculating.Subscribe(bonus => bonus.FruitinessBonus = 1).AddTo(instance);
+                notifier.OnOptimalProgressChanged.Subscribe(modifier =>
+                {
+                    if (!isApplied && modifier.Value >= 10f)
+                    {
+                        isApplied = true;
+                        modifier.Modify(new CoffeeTaste { Quality = 1f });
+                    }
+                }).AddTo(instance);
+                return instance;
             }
         }
     }
