@@ -109,11 +109,7 @@ namespace Fensalix.Coffee.Model
 
         public void AddBonus(ICoffeeTaste coffeeTaste)
         {
-            m_AddedBonus.Quality += coffeeTaste.Quality;
-            m_AddedBonus.Fruitiness += coffeeTaste.Fruitiness;
-            m_AddedBonus.Acidity += coffeeTaste.Acidity;
-            m_AddedBonus.Bitterness += coffeeTaste.Bitterness;
-            m_AddedBonus.Body += coffeeTaste.Body;
+            m_AddedBonus.Add(coffeeTaste);
             Refresh();
         }
 

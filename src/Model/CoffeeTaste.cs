@@ -30,5 +30,17 @@ namespace Fensalix.Coffee.Model
             Bitterness = taste.Bitterness;
             Body = taste.Body;
         }
+
+        /// <summary>
+        /// Adds the other taste's values to these.
+        /// </summary>
+        public void Add(ICoffeeTaste taste)
+        {
+            Quality += taste.Quality;
+            Fruitiness += taste.Fruitiness;
+            Acidity += taste.Acidity;
+            Bitterness += taste.Bitterness;
+            Body += taste.Body;
+        }
     }
 }

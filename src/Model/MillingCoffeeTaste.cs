@@ -72,11 +72,7 @@ namespace Fensalix.Coffee.Model
 
         public void AddBonus(ICoffeeTaste coffeeTaste)
         {
-            m_Difference.Quality += coffeeTaste.Quality;
-            m_Difference.Fruitiness += coffeeTaste.Fruitiness;
-            m_Difference.Acidity += coffeeTaste.Acidity;
-            m_Difference.Bitterness += coffeeTaste.Bitterness;
-            m_Difference.Body += coffeeTaste.Body;
+            m_Difference.Add(coffeeTaste);
         }
 
         #endregion

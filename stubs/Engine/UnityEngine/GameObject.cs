@@ -116,11 +116,6 @@ namespace UnityEngine
             m_Components.Add(component);
         }
 
-        internal void RemoveComponent(Component component)
-        {
-            m_Components.Remove(component);
-        }
-
         internal void SetActiveSelf(bool value)
         {
             m_isActiveSelf = value;

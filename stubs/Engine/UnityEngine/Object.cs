@@ -20,19 +20,12 @@ namespace UnityEngine
         #region Methods
 
         /// <summary>
-        /// Destroys a game object with its children, or removes one component from its object.
-        /// Unlike the engine, this happens at once rather than at the end of the frame.
+        /// Destroys a game object with its children. Unlike the engine, this happens at once rather
+        /// than at the end of the frame.
         /// </summary>
-        public static void Destroy(Object obj)
+        public static void Destroy(GameObject gameObject)
         {
-            if (obj is GameObject gameObject)
-            {
-                gameObject.DestroyHierarchy();
-            }
-            else if (obj is Component component && component is not Transform)
-            {
-                component.gameObject.RemoveComponent(component);
-            }
+            gameObject.DestroyHierarchy();
         }
 
         /// <summary>
