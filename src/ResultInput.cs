@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Fensalix.Coffee.Controller
 {
     /// <summary>
-    /// Turns the trigger key into serve and the key-help key into a phone request; nothing here
-    /// raises Cancelled.
+    /// Turns the trigger key into serve, the cancel key into a retry and the key-help key into a
+    /// phone request.
     /// </summary>
     internal class ResultInput : MonoBehaviourEx
     {
@@ -38,6 +38,12 @@ namespace Fensalix.Coffee.Controller
             if (input.IsKeyTriggered((int)Key.TriggerInput))
             {
                 m_Finished.OnNext(Unit.Default);
+                return true;
+            }
+
+            if (input.IsKeyTriggered((int)Key.Cancel))
+            {
+                m_Cancelled.OnNext(Unit.Default);
                 return true;
             }
 

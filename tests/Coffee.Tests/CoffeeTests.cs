@@ -43,17 +43,7 @@ namespace Fensalix.Coffee.Tests
             t.Tap(c, Key.OK);
             t.Frames(c, 0.1f);
             Assert.True(Accepts(c, ConditionType.MILL_IS_FOCUSED));
-            for (var i = 0; i < 1500 && !Accepts(c, ConditionType.BrewState_IsStart); i++)
-            {
-                t.Tap(c, Key.TriggerInput);
-                t.Frames(c, 0.2f - 2 * TestScene.FrameSeconds);
-            }
-
-            Assert.True(Accepts(c, ConditionType.BrewState_IsStart));
-            t.Tap(c, KeyCode.Space);
-            t.Frames(c, 5f);
-            t.Frames(c, 16f, KeyType.OK);
-            t.Frames(c, 1f);
+            MillAndBrew(t, c);
             Assert.False(c.IsFinished);
             t.Tap(c, Key.TriggerInput);
             t.Frames(c, 0.1f);
@@ -68,6 +58,63 @@ namespace Fensalix.Coffee.Tests
             Assert.Contains("selection: bean 2/3", t.Output);
             Assert.Contains("scooping: canister 2 opened", t.Output);
             Assert.Contains("scooping: 3 scooped (30 g)", t.Output);
+        }
+
+        /// <summary>
+        /// Mills by taps in the optimal speed, pre-infuses and pours, up to the result step.
+        /// </summary>
+        private static void MillAndBrew(TestScene t, ICoffeeController c)
+        {
+            for (var i = 0; i < 1500 && !Accepts(c, ConditionType.BrewState_IsStart); i++)
+            {
+                t.Tap(c, Key.TriggerInput);
+                t.Frames(c, 0.2f - 2 * TestScene.FrameSeconds);
+            }
+
+            Assert.True(Accepts(c, ConditionType.BrewState_IsStart));
+            t.Tap(c, KeyCode.Space);
+            t.Frames(c, 5f);
+            t.Frames(c, 16f, KeyType.OK);
+            t.Frames(c, 1f);
+        }
+
+        [Fact]
+        public void CancelOnTheResultThrowsTheCupAwayAndStartsAgain()
+        {
+            var t = TestScene.Create();
+            var c = CreateCoffee(t);
+            var beans = t.Args.SelectableBeans;
+            t.Frames(c, 0.1f);
+            t.Tap(c, Key.OK);
+            t.Frames(c, 0.1f);
+            t.Tap(c, Key.TriggerInput);
+            t.Tap(c, Key.OK);
+            t.Frames(c, 0.1f);
+            MillAndBrew(t, c);
+
+            t.Frames(c, TestScene.FrameSeconds, Key.Cancel);
+
+            Assert.True(Accepts(c, ConditionType.RESULT_IS_RETRIED));
+            Assert.False(Accepts(c, ConditionType.RESULT_IS_SERVED));
+            Assert.Contains("result: retry animation played", t.Output);
+            t.Frames(c, 0.1f);
+            Assert.False(c.IsFinished);
+            Assert.True(Accepts(c, ConditionType.SELECT_SHOWN_BEAN, beans[0].Index));
+            Assert.Equal(2, t.Output.Split("selection: shelf shown").Length - 1);
+
+            t.Tap(c, Key.Right);
+            t.Tap(c, Key.OK);
+            t.Frames(c, 0.1f);
+            t.Tap(c, Key.TriggerInput);
+            t.Tap(c, Key.OK);
+            t.Frames(c, 0.1f);
+            MillAndBrew(t, c);
+            t.Tap(c, Key.TriggerInput);
+            t.Frames(c, 0.1f);
+
+            Assert.True(c.IsFinished);
+            Assert.Same(beans[1], c.SelectedBean);
+            Assert.Equal(1, c.ScoopedAmount);
         }
 
         [Fact]
