@@ -22,8 +22,16 @@ namespace Fensalix.Coffee.View
         };
 
         /// <summary>
-        /// The description of the taste's strongest axis, with the product's name in its place;
-        /// for example Acidity 4 and Body 4 give the acidity text.
+        /// Lower bounds of the strength ranks, strongest first, as the taste view model ranks the
+        /// strongest axis; below the last bound is the last rank. Rank r has the message id
+        /// MID_COFFEE_TASTE_STRENGTH_r.
+        /// </summary>
+        private static readonly float[] c_StrengthBounds = { 5f, 4f, 3f, 1f };
+
+        /// <summary>
+        /// The description of the taste's strongest axis, with the product's name and the axis's
+        /// strength in their places; for example Acidity 4 and Body 4 give the acidity text with
+        /// the strength of rank 1.
         /// </summary>
         public static string GetTasteDescription(string product, ICoffeeTaste taste)
         {
@@ -37,8 +45,14 @@ namespace Fensalix.Coffee.View
                 }
             }
 
-            var text = ServiceLocator.Resolve<IMessageManager>().Get(c_DescriptionMessageIds[strongest]);
-            return string.Format(text, product);
+            var rank = 0;
+            while (rank < c_StrengthBounds.Length && values[strongest] < c_StrengthBounds[rank])
+            {
+                rank++;
+            }
+
+            var messages = ServiceLocator.Resolve<IMessageManager>();
+            return string.Format(messages.Get(c_DescriptionMessageIds[strongest]), product, messages.Get($"MID_COFFEE_TASTE_STRENGTH_{rank}"));
         }
     }
 }

@@ -1,9 +1,11 @@
+using System;
 using System.Collections.Generic;
 using Fensalix.Coffee.Controller;
 using Fensalix.Coffee.Model;
 using Fensalix.Coffee.Model.Skill;
 using Fensalix.Talk.Controller;
 using HeavisideCreations.Input;
+using UniRx;
 using UnityEngine;
 using Xunit;
 
@@ -115,6 +117,20 @@ namespace Fensalix.Coffee.Tests
             Assert.True(c.IsFinished);
             Assert.Same(beans[1], c.SelectedBean);
             Assert.Equal(1, c.ScoopedAmount);
+        }
+
+        [Fact]
+        public void TasteDescriptionIsRebuiltWhenTheStrongestAxisChangesRank()
+        {
+            TestScene.Create();
+            var model = (CoffeeTasteViewModel)CoffeeViewModelFactory.CreateTasteViewModel("Blend", new CoffeeTaste { Fruitiness = 3.2f, Body = 2f });
+            var descriptions = new List<string>();
+            ((IObservable<string>)model.ExposeArgs()["Description"]).Subscribe(descriptions.Add);
+
+            model.UpdateTaste(new CoffeeTaste { Fruitiness = 3.8f, Body = 2f });
+            model.UpdateTaste(new CoffeeTaste { Fruitiness = 4.2f, Body = 2f });
+
+            Assert.Equal(new[] { "Blend: clearly bright and fruity", "Blend: very bright and fruity" }, descriptions);
         }
 
         [Fact]
