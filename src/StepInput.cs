@@ -33,8 +33,9 @@ namespace Fensalix.Coffee.Controller
         }
 
         /// <summary>
-        /// One key a frame, the trigger first and then OK: a spoon taken with OK in the same frame
-        /// is seen before scooping ends, and OK with an arrow decides on the bean already shown.
+        /// One key a frame, the trigger first and then OK, as in ResultInput: when the trigger and
+        /// OK come in the same frame, the spoon is taken and that OK is not seen; OK with an arrow
+        /// decides on the bean already shown.
         /// </summary>
         private bool ProcessInput(IDeviceInput input, double deltaSeconds, double mouseDeltaSeconds)
         {

@@ -30,7 +30,6 @@ namespace Fensalix.Coffee.Model
         #region Fields
 
         private readonly IBrewTasteCalculator m_Calculator;
-        private float m_CupWaterAmount;
         private float m_PouringSpeed;
 
         #endregion
@@ -46,11 +45,10 @@ namespace Fensalix.Coffee.Model
 
         #region Lifecycle
 
-        public BrewModel(ICoffeeTaste coffeeTaste, float kettleWaterAmount, float dripperWaterAmount, float cupWaterAmount, IBrewTasteCalculator calculator)
+        public BrewModel(ICoffeeTaste coffeeTaste, float kettleWaterAmount, float dripperWaterAmount, IBrewTasteCalculator calculator)
         {
             KettleWaterAmount = kettleWaterAmount;
             DripperWaterAmount = dripperWaterAmount;
-            m_CupWaterAmount = cupWaterAmount;
             m_Calculator = calculator;
             CoffeeTaste = CoffeeTasteFactory.CreateCompositeCoffeeTaste(coffeeTaste, calculator.Difference);
         }
@@ -70,9 +68,7 @@ namespace Fensalix.Coffee.Model
         /// </summary>
         public void ForwardTime(float deltaSeconds)
         {
-            var drained = DripperWaterAmount * c_DrainRatePerSecond * deltaSeconds;
-            DripperWaterAmount -= drained;
-            m_CupWaterAmount += drained;
+            DripperWaterAmount -= DripperWaterAmount * c_DrainRatePerSecond * deltaSeconds;
 
             var poured = Mathf.Min(Mathf.Min(m_PouringSpeed * deltaSeconds, KettleWaterAmount), c_DripperCapacity - DripperWaterAmount);
             KettleWaterAmount -= poured;

@@ -10,7 +10,7 @@ namespace Fensalix.Coffee.Model
         #region Constants
 
         /// <summary>
-        /// Taste gained per unit of water; the automatic pour of about 14 gives about 0.7 each.
+        /// Taste gained per unit of water; the automatic pour of about 14 gives about 0.28 each.
         /// </summary>
         private const float c_QualityPerWater = 0.02f;
         private const float c_BodyPerWater = 0.02f;

@@ -12,7 +12,7 @@ namespace Fensalix.Coffee.Model
 
         public static IControllableBrewModel CreateBrewModel(ICoffeeTaste coffeeTaste, float kettleWaterAmount, float dripperWaterAmount, float cupWaterAmount, IBrewTasteCalculator calculator)
         {
-            return new BrewModel(coffeeTaste, kettleWaterAmount, dripperWaterAmount, cupWaterAmount, calculator);
+            return new BrewModel(coffeeTaste, kettleWaterAmount, dripperWaterAmount, calculator);
         }
     }
 }

@@ -2,15 +2,13 @@ namespace Fensalix.Talk.Controller
 {
     /// <summary>
     /// Base of the step contexts: keeps the recollection id that topics are matched with, and
-    /// hands each condition to <see cref="IsAcceptedImpl"/>. A disposed context accepts nothing.
+    /// hands each condition to <see cref="IsAcceptedImpl"/>.
     /// </summary>
     public abstract class TopicConditionContextBase : IControllableTopicConditionContext
     {
         #region Fields
 
         private readonly int m_RecollectionId;
-
-        private bool m_isDisposed;
 
         #endregion
 
@@ -21,9 +19,11 @@ namespace Fensalix.Talk.Controller
             m_RecollectionId = recollectionId;
         }
 
+        /// <summary>
+        /// A step context holds values alone, so there is nothing to release.
+        /// </summary>
         public void Dispose()
         {
-            m_isDisposed = true;
         }
 
         #endregion
@@ -41,12 +41,12 @@ namespace Fensalix.Talk.Controller
 
         public bool IsAccepted(int recollectionId)
         {
-            return !m_isDisposed && recollectionId == m_RecollectionId;
+            return recollectionId == m_RecollectionId;
         }
 
         public bool IsAccepted(ITopicConditionElement element)
         {
-            return !m_isDisposed && IsAcceptedImpl(element);
+            return IsAcceptedImpl(element);
         }
 
         protected abstract bool IsAcceptedImpl(ITopicConditionElement element);

@@ -11,8 +11,6 @@ namespace Fensalix.Coffee.Scene
     {
         [SerializeField] private CoffeeScene m_Scene;
 
-        public RectTransform RectTransform => (RectTransform)transform;
-
         /// <summary>
         /// The name of the skill shown, for the scroll view to tell where it went.
         /// </summary>

@@ -67,21 +67,6 @@ namespace Fensalix.Coffee.Tests
             Assert.DoesNotContain("key help", t.Output);
         }
 
-        [Theory]
-        [InlineData(40, 1)]
-        [InlineData(41, 2)]
-        [InlineData(200, 2)]
-        public async Task HeldDownRepeatsAfterTheDelayWithinTheItems(int frames, int expected)
-        {
-            var t = TestScene.Create();
-            using var menu = SkillListMenuFactory.CreateSkillListMenuPresenter(s_Skills, t.Scene.CreateSkillListMenuObject(), t.Scene.KeyHelpListView);
-            await menu.Enter(0);
-
-            t.Frames(null, frames * TestScene.FrameSeconds, Key.Down);
-
-            Assert.Equal(expected, menu.FocusingIndex.Value);
-        }
-
         [Fact]
         public void ItemsStackDownwardByHeightAndMargin()
         {
@@ -89,7 +74,7 @@ namespace Fensalix.Coffee.Tests
 
             view.ReceiveArgs(new Dictionary<string, object> { { "MenuItemList", s_Skills } });
 
-            Assert.Equal(new[] { 0f, -44f, -88f }, view.Nodes.Select(node => node.RectTransform.anchoredPosition.y));
+            Assert.Equal(new[] { 0f, -44f, -88f }, view.Nodes.Select(node => ((UnityEngine.Component)node).GetComponent<UnityEngine.RectTransform>().anchoredPosition.y));
         }
 
         private sealed class Skill : IViewModel

@@ -19,9 +19,9 @@ namespace Cysharp.Threading.Tasks
         }
 
         /// <summary>
-        /// Lets the operation run on; an exception it raises is thrown to the caller when it has
-        /// already happened, and to the thread pool otherwise, as an unobserved fault would be
-        /// reported by the engine.
+        /// Lets the operation run on; an exception it has already raised is thrown to the caller.
+        /// A later one faults a continuation that nobody observes: it does not reach the thread
+        /// pool, and shows only as TaskScheduler.UnobservedTaskException once the task is collected.
         /// </summary>
         public void Forget()
         {

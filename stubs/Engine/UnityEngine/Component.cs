@@ -13,11 +13,7 @@ namespace UnityEngine
         /// <summary>
         /// A component goes by its object's name.
         /// </summary>
-        public new string name
-        {
-            get => gameObject.name;
-            set => gameObject.name = value;
-        }
+        public new string name => gameObject.name;
 
         public T GetComponent<T>()
         {

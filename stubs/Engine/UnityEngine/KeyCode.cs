@@ -6,7 +6,6 @@ namespace UnityEngine
     /// </summary>
     public enum KeyCode
     {
-        None = 0,
         Space = 32,
         F1 = 282,
     }

@@ -5,8 +5,7 @@ namespace UnityEngine
 {
     /// <summary>
     /// A scripted component. The engine calls its private Awake once the object is active, and
-    /// its Update every frame while it is enabled and its object active (see
-    /// <see cref="PlayerLoop"/>).
+    /// its Update every frame while its object is active (see <see cref="PlayerLoop"/>).
     /// </summary>
     public class MonoBehaviour : Component
     {
@@ -15,12 +14,6 @@ namespace UnityEngine
         private const BindingFlags c_MessageFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
         private bool m_isAwoken;
-
-        #endregion
-
-        #region Properties
-
-        public bool enabled { get; set; } = true;
 
         #endregion
 

@@ -11,8 +11,8 @@ namespace UnityEngine
     {
         /// <summary>
         /// Sets the frame time, hands the frame's input to the enabled input components of active
-        /// objects, newest first, until one takes it, then calls Update on every enabled behaviour
-        /// of an active object.
+        /// objects, newest first, until one takes it, then calls Update on every behaviour of an
+        /// active object.
         /// </summary>
         public static void Advance(float deltaSeconds, IDeviceInput input)
         {
@@ -37,7 +37,7 @@ namespace UnityEngine
             {
                 foreach (var behaviour in gameObject.Components.OfType<MonoBehaviour>().ToList())
                 {
-                    if (behaviour.enabled && gameObject.activeInHierarchy && GameObject.LiveObjects.Contains(gameObject))
+                    if (gameObject.activeInHierarchy && GameObject.LiveObjects.Contains(gameObject))
                     {
                         behaviour.CallUpdate();
                     }

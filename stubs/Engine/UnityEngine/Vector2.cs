@@ -22,10 +22,5 @@ namespace UnityEngine
         {
             return new Vector2(a.x + b.x, a.y + b.y);
         }
-
-        public override string ToString()
-        {
-            return $"({x:0.##}, {y:0.##})";
-        }
     }
 }

@@ -9,9 +9,6 @@ namespace HeavisideCreations.Input
     {
         Up = Key.Up,
         Down = Key.Down,
-        Left = Key.Left,
-        Right = Key.Right,
         OK = Key.OK,
-        Cancel = Key.Cancel,
     }
 }

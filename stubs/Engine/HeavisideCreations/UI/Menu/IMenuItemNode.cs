@@ -1,6 +1,4 @@
 // Stand-in for the HeavisideCreations studio framework, which can't be had here: the menu item contract.
-using UnityEngine;
-
 namespace HeavisideCreations.UI.Menu
 {
     /// <summary>
@@ -8,6 +6,5 @@ namespace HeavisideCreations.UI.Menu
     /// </summary>
     public interface IMenuItemNode
     {
-        RectTransform RectTransform { get; }
     }
 }

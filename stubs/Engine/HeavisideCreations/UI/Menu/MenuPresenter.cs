@@ -29,9 +29,9 @@ namespace HeavisideCreations.UI.Menu
         private readonly IInputtableComponent m_Input;
 
         /// <summary>
-        /// The input object made by this presenter; null when the caller gave one.
+        /// The input object made by this presenter.
         /// </summary>
-        private readonly GameObject m_OwnInputObject;
+        private readonly GameObject m_InputObject;
 
         private readonly ReactiveProperty<int> m_FocusingIndex = new ReactiveProperty<int>(-1);
 
@@ -58,33 +58,22 @@ namespace HeavisideCreations.UI.Menu
 
         #region Lifecycle
 
-        public MenuPresenter(int repeatDelayFrames, int repeatIntervalFrames, IMenuView view, ISink nodeSource, GameObject inputObject, Transform inputParent)
+        public MenuPresenter(int repeatDelayFrames, int repeatIntervalFrames, IMenuView view, ISink nodeSource, Transform inputParent)
         {
             m_RepeatDelayFrames = repeatDelayFrames;
             m_RepeatIntervalFrames = repeatIntervalFrames;
             m_View = view;
             m_NodeSource = nodeSource;
-            if (inputObject == null)
-            {
-                m_OwnInputObject = new GameObject("MenuInput");
-                m_OwnInputObject.transform.SetParent(inputParent);
-                m_Input = m_OwnInputObject.AddComponent<InputtableComponent>();
-            }
-            else
-            {
-                m_Input = inputObject.GetComponent<IInputtableComponent>();
-            }
-
+            m_InputObject = new GameObject("MenuInput");
+            m_InputObject.transform.SetParent(inputParent);
+            m_Input = m_InputObject.AddComponent<InputtableComponent>();
             m_Input.ProcessInput = ProcessInput;
         }
 
         public void Dispose()
         {
             m_Input.IsInputEnabled = false;
-            if (m_OwnInputObject != null)
-            {
-                UnityEngine.Object.Destroy(m_OwnInputObject);
-            }
+            UnityEngine.Object.Destroy(m_InputObject);
 
             m_FocusingIndex.Dispose();
             m_Decided.Dispose();

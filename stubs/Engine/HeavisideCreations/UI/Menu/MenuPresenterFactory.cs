@@ -10,8 +10,8 @@ namespace HeavisideCreations.UI.Menu
         /// A presenter over the view: Up and Down move the focus, repeating every
         /// repeatIntervalFrames after being held for repeatDelayFrames; OK decides the focused
         /// item and Cancel cancels. Enter hands its args to the node source, then enters the
-        /// view. The presenter takes input through inputObject's input component, or through an
-        /// object of its own made under inputParent when no object is given.
+        /// view. The presenter takes input through an object of its own made under inputParent;
+        /// the callers give no inputObject.
         /// </summary>
         public static IMenuPresenter CreateMenuPresenter(
             int repeatDelayFrames,
@@ -21,7 +21,7 @@ namespace HeavisideCreations.UI.Menu
             GameObject inputObject,
             Transform inputParent)
         {
-            return new MenuPresenter(repeatDelayFrames, repeatIntervalFrames, view, nodeSource, inputObject, inputParent);
+            return new MenuPresenter(repeatDelayFrames, repeatIntervalFrames, view, nodeSource, inputParent);
         }
     }
 }

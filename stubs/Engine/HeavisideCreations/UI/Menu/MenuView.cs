@@ -1,5 +1,4 @@
 // Stand-in for the HeavisideCreations studio framework, which can't be had here: the menu view made by MenuViewFactory.
-using System;
 using System.Collections.Generic;
 using System.Threading;
 using Cysharp.Threading.Tasks;
@@ -16,10 +15,6 @@ namespace HeavisideCreations.UI.Menu
 
         private readonly IReadOnlyList<IMenuCursor> m_Cursors;
 
-        private readonly Func<CancellationToken, UniTask> m_EnterAnimation;
-
-        private readonly Func<CancellationToken, UniTask> m_ExitAnimation;
-
         private readonly IScrollView m_ScrollView;
 
         #endregion
@@ -28,39 +23,33 @@ namespace HeavisideCreations.UI.Menu
 
         public IReadOnlyList<IMenuItemNode> Nodes { get; }
 
-        /// <summary>
-        /// Whether the menu shows itself as taking input; the presenter does the ignoring.
-        /// </summary>
-        public bool IsEnabled { get; private set; }
-
         #endregion
 
         #region Lifecycle
 
-        public MenuView(IReadOnlyList<IMenuItemNode> items, IReadOnlyList<IMenuCursor> cursors, Func<CancellationToken, UniTask> enterAnimation, Func<CancellationToken, UniTask> exitAnimation, IScrollView scrollView)
+        public MenuView(IReadOnlyList<IMenuItemNode> items, IReadOnlyList<IMenuCursor> cursors, IScrollView scrollView)
         {
             Nodes = items;
             m_Cursors = cursors;
-            m_EnterAnimation = enterAnimation;
-            m_ExitAnimation = exitAnimation;
             m_ScrollView = scrollView;
         }
 
         /// <summary>
-        /// The view holds no subscriptions; disposing it leaves it disabled.
+        /// The view holds no subscriptions, so there is nothing to release.
         /// </summary>
         public void Dispose()
         {
-            IsEnabled = false;
         }
 
         #endregion
 
         #region Methods
 
+        /// <summary>
+        /// The view shows no enabled state; the presenter does the ignoring of input.
+        /// </summary>
         public void SetEnabled(bool isEnabled)
         {
-            IsEnabled = isEnabled;
         }
 
         public void ChangeFocus(int index)
@@ -74,22 +63,17 @@ namespace HeavisideCreations.UI.Menu
             m_ScrollView?.ScrollTo(node);
         }
 
-        public async UniTask Enter(bool isInitialEnabled, CancellationToken cancellationToken = default)
+        /// <summary>
+        /// The view has no enter or exit animation, so entering and exiting complete at once.
+        /// </summary>
+        public UniTask Enter(bool isInitialEnabled, CancellationToken cancellationToken = default)
         {
-            IsEnabled = isInitialEnabled;
-            if (m_EnterAnimation != null)
-            {
-                await m_EnterAnimation(cancellationToken);
-            }
+            return UniTask.CompletedTask;
         }
 
-        public async UniTask Exit(CancellationToken cancellationToken = default)
+        public UniTask Exit(CancellationToken cancellationToken = default)
         {
-            IsEnabled = false;
-            if (m_ExitAnimation != null)
-            {
-                await m_ExitAnimation(cancellationToken);
-            }
+            return UniTask.CompletedTask;
         }
 
         #endregion

@@ -10,7 +10,7 @@ namespace HeavisideCreations.UI.Menu
     {
         /// <summary>
         /// A menu view over the items that puts the cursors on the focused item and scrolls the
-        /// scroll view to it; the animations, where given, play on Enter and Exit.
+        /// scroll view to it. It has no animations: the callers pass none.
         /// </summary>
         public static IControllableMenuView CreateMenuView(
             IReadOnlyList<IMenuItemNode> items,
@@ -19,7 +19,7 @@ namespace HeavisideCreations.UI.Menu
             Func<CancellationToken, UniTask> exitAnimation,
             IScrollView scrollView)
         {
-            return new MenuView(items, cursors, enterAnimation, exitAnimation, scrollView);
+            return new MenuView(items, cursors, scrollView);
         }
     }
 }
