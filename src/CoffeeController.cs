@@ -155,11 +155,13 @@ namespace Fensalix.Coffee.Controller
                     CoffeeTaste = CoffeeTaste,
                     BeanMaster = SelectedBean,
                 }, Args.ClearConditionViewModel, SkillMasters))
+                using (var brewSubscriptions = new CompositeDisposable())
                 {
                     // These results are filled only when the brew controller reports them. They
-                    // stay null if pre-infusion or pouring never begins.
-                    brewController.PreInfusionStarted.Subscribe(result => PreInfusionResult = result).AddTo(this.Disposables);
-                    brewController.PouringStarted.Subscribe(result => PouringResult = result).AddTo(this.Disposables);
+                    // stay null if pre-infusion or pouring never begins. The subscriptions end
+                    // with this cup's brew.
+                    brewController.PreInfusionStarted.Subscribe(result => PreInfusionResult = result).AddTo(brewSubscriptions);
+                    brewController.PouringStarted.Subscribe(result => PouringResult = result).AddTo(brewSubscriptions);
 
                     m_TopicContext.ChangeContext(brewController.TopicConditionContext);
 
