@@ -117,16 +117,16 @@ namespace Fensalix.Coffee.Controller
                             angle += 360;
                         }
 
-                        var sa = angle - HandleAngleDegrees;
-                        if (sa < 0)
+                        var angleDifference = angle - HandleAngleDegrees;
+                        if (angleDifference < 0)
                         {
-                            sa += 360;
+                            angleDifference += 360;
                         }
 
                         // Forward jump within the speed limit; at 60 fps the limit is 7200 * 1/60
                         // = 120 degrees per frame, so a backward flick, seen as nearly 360, is
                         // dropped.
-                        if (sa <= c_ValidRotationSpeedPerSecond  * deltaSeconds)
+                        if (angleDifference <= c_ValidRotationSpeedPerSecond  * deltaSeconds)
                         {
                             HandleAngleDegrees = angle;
                         }
@@ -177,11 +177,11 @@ namespace Fensalix.Coffee.Controller
         /// Faster tapping gives a shorter interval and faster rotation; a 0.25 s interval turns 360
         /// / 0.25 / 1.5 = 960 degrees per second.
         /// </summary>
-        private void SetRotationSpeedFromKeyInput(float m_averagedKeyInterval)
+        private void SetRotationSpeedFromKeyInput(float averagedKeyInterval)
         {
-            if (m_averagedKeyInterval > 0)
+            if (averagedKeyInterval > 0)
             {
-                HandleAngleDegrees += (Time.deltaTime * 360f / m_averagedKeyInterval / c_KeyRotationSpeed);
+                HandleAngleDegrees += (Time.deltaTime * 360f / averagedKeyInterval / c_KeyRotationSpeed);
             }
         }
 
@@ -196,7 +196,7 @@ namespace Fensalix.Coffee.Controller
                 return -1f;
             }
 
-            return m_inputTimeList.Sum() / ((float)m_inputTimeList.Count - 1f);
+            return m_inputTimeList.Sum() / (m_inputTimeList.Count - 1f);
         }
 
         #endregion
