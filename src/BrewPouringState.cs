@@ -151,28 +151,28 @@ namespace Fensalix.Coffee.Controller
         {
             // The kettle amount is taken before the base update, so the difference is the water
             // poured this frame.
-            var oldProgress = Model.KettleWaterAmount;
+            var oldKettleWaterAmount = Model.KettleWaterAmount;
             base.UpdateImpl(deltaSeconds);
             #region 固有スキル
             if (m_TasteCalculator.State.IsOptimal)
             {
                 // Only water poured while the calculator state is optimal counts. With 15 of 60
                 // poured optimally, the modifier value is 25.
-                m_OptimalProgressAmount += (oldProgress - Model.KettleWaterAmount);
+                m_OptimalProgressAmount += (oldKettleWaterAmount - Model.KettleWaterAmount);
                 m_OptimalProgressPercentageModifier.Value = (m_OptimalProgressAmount / Args.TotalWaterAmount) * 100f;
                 m_NotifierForSkill.NotifyOptimalProgressChanged(m_OptimalProgressPercentageModifier);
             }
 
             if (m_TasteCalculator.ScrewState.IsOptimal)
             {
-                m_ScrewOptimalProgressAmount += (oldProgress - Model.KettleWaterAmount);
+                m_ScrewOptimalProgressAmount += (oldKettleWaterAmount - Model.KettleWaterAmount);
                 m_ScrewOptimalProgressPercentageModifier.Value = (m_ScrewOptimalProgressAmount / Args.TotalWaterAmount) * 100f;
                 m_NotifierForSkill.NotifyScrewOptimalProgressChanged(m_ScrewOptimalProgressPercentageModifier);
             }
 
             if (m_TasteCalculator.FloodState.IsOptimal)
             {
-                m_FloodOptimalProgressAmount += (oldProgress - Model.KettleWaterAmount);
+                m_FloodOptimalProgressAmount += (oldKettleWaterAmount - Model.KettleWaterAmount);
                 m_FloodOptimalProgressPercentageModifier.Value = (m_FloodOptimalProgressAmount / Args.TotalWaterAmount) * 100f;
                 m_NotifierForSkill.NotifyFloodOptimalProgressChanged(m_FloodOptimalProgressPercentageModifier);
             }
