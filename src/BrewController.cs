@@ -197,8 +197,7 @@ namespace Fensalix.Coffee.Controller
         {
             m_TopicContext.SetFinished();
             
-            var cofferTasteViewModel = new CoffeeTasteViewModel(Args.BeanMaster.GetProduct(), CoffeeTaste);
-            SituationView.CoffeeTasteView.Show(cofferTasteViewModel);
+            SituationView.CoffeeTasteView.Show(new CoffeeTasteViewModel(Args.BeanMaster.GetProduct(), CoffeeTaste));
 
             ServiceLocator.Resolve<ISynesthesiaView>().FinalizeView();
             
