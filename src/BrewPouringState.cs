@@ -58,7 +58,7 @@ namespace Fensalix.Coffee.Controller
         protected override void OnInitializing()
         {
             // All three modifiers report through TasteBonus. The skill instances are created
-            // before CreateModel, so they can take part in the speed range and bonus
+            // before CreateModel, so they can take part in the water range and bonus
             // notifications.
             m_OptimalProgressPercentageModifier = new FloatConditionalTasteModifier(TasteBonus);
             m_ScrewOptimalProgressPercentageModifier = new FloatConditionalTasteModifier(TasteBonus);
@@ -87,16 +87,16 @@ namespace Fensalix.Coffee.Controller
         }
 
         /// <summary>
-        /// Skills may widen the speed range and add taste bonuses. These are collected before the
+        /// Skills may widen the water range and add taste bonuses. These are collected before the
         /// calculator is built, so both are part of it.
         /// </summary>
         protected override IControllableBrewModel CreateModel()
         {
-            var optimalTimeModifier = new ModifiableInteger {Value = 0};
-            m_NotifierForSkill.NotifySpeedRangeBonusCalculating(optimalTimeModifier);
+            var waterRangeBonus = new ModifiableInteger {Value = 0};
+            m_NotifierForSkill.NotifyWaterRangeBonusCalculating(waterRangeBonus);
             m_TasteBonus = new TasteBonus();
             m_NotifierForSkill.NotifyTasteBonusCalculating(m_TasteBonus);
-            m_TasteCalculator = CoffeeTasteCalculatorFactory.CreateBrewPouringCalculator(optimalTimeModifier.Value, m_TasteBonus);
+            m_TasteCalculator = CoffeeTasteCalculatorFactory.CreateBrewPouringCalculator(waterRangeBonus.Value, m_TasteBonus);
             return SequenceModelFactory.CreateBrewModel(Args.CoffeeTaste, Args.KettleWaterAmount, Args.DripperWaterAmount, Args.CupWaterAmount, m_TasteCalculator);
         }
 

@@ -25,10 +25,7 @@ namespace Fensalix.Coffee.Controller.Skill
         public IObservable<IFloatConditionalTasteModifier> OnFloodOptimalProgressChanged => m_OnFloodOptimalProgressChanged;
         public IObservable<IModifiableTasteBonus> OnTasteBonusCalculating => m_OnTasteBonusCalculating;
 
-        /// <summary>
-        /// The method is named for speed, but it feeds the water range stream.
-        /// </summary>
-        public void NotifySpeedRangeBonusCalculating(IModifiableInteger modifier)
+        public void NotifyWaterRangeBonusCalculating(IModifiableInteger modifier)
         {
             m_OnWaterRangeBonusCalculating.OnNext(modifier);
         }
