@@ -11,7 +11,7 @@ namespace Fensalix.Coffee.Controller
     /// <summary>
     /// ブリュー攻略のプレインフュージョン処理を実装したクラスです。
     /// </summary>
-    internal sealed class BrewPreInfusionInput : PausableBehaviour, IBrewInput, global::System.IDisposable
+    internal sealed class BrewPreInfusionInput : PausableBehaviour, IBrewInput
     {
         #region フィールド&プロパティ
 
