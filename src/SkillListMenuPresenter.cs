@@ -4,6 +4,7 @@ using System.Threading;
 
 using Cysharp.Threading.Tasks;
 
+using HeavisideCreations.Input;
 using HeavisideCreations.Sts;
 using HeavisideCreations.UI;
 using HeavisideCreations.UI.KeyHelp;
@@ -97,8 +98,8 @@ namespace Fensalix.Coffee.Controller
         private void ShowKeyHelp()
         {
             m_KeyHelpListView.ShowKeyHelpListParams(
-                KeyHelpViewModelFactory.Create("MID_HELP_MENU_SELECT", 0, 1),
-                KeyHelpViewModelFactory.Create("MID_HELP_MENU_CANCEL", 5)
+                KeyHelpViewModelFactory.Create("MID_HELP_MENU_SELECT", (int)Key.Up, (int)Key.Down),
+                KeyHelpViewModelFactory.Create("MID_HELP_MENU_CANCEL", (int)Key.Cancel)
             );
         }
     }
