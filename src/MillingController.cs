@@ -45,7 +45,7 @@ namespace Fensalix.Coffee.Controller
         /// Scales milled amount per degree of handle turn; with a per-degree rate of 0.01 and a 90
         /// degree turn in one frame, 0.01 * 90 * 1.2 = 1.08 bean units.
         /// </summary>
-        private const float c_CoefficiencyOfDegreeToBean = 1.2f;
+        private const float c_CoefficientOfDegreeToBean = 1.2f;
 
         private readonly IControllableMillingModel m_Model;
         private readonly IMillingSpeed m_Speed;
@@ -281,7 +281,7 @@ namespace Fensalix.Coffee.Controller
                 angle += 360;
             }
             m_Speed.SetProgress(angle, deltaSeconds);
-            var beanAmount = m_Efficiency.GetMillAmountPerDegree(m_Speed.Speed) * angle * c_CoefficiencyOfDegreeToBean;
+            var beanAmount = m_Efficiency.GetMillAmountPerDegree(m_Speed.Speed) * angle * c_CoefficientOfDegreeToBean;
             // The model may clamp the addition; the returned value is what was actually milled,
             // and every later total uses it.
             beanAmount = m_Model.TryAddMilledAmount(beanAmount);
